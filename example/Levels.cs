@@ -142,8 +142,8 @@ public static class Levels
 	{
 		var bar = new GameObject(name);
 		var follow = bar.AddComponent<FollowTransform>();
+		// Only the position is followed: Unit.Update turns the bar with the camera.
 		follow.targetTransform = target;
-		follow.faceForward = true;
 		return bar.AddComponent<SpriteRenderer>();
 	}
 }
