@@ -111,9 +111,9 @@ public class AI_Controller : MonoBehaviour
 	{
         GameObject[] ships = null;
         ships = GameObject.FindGameObjectsWithTag("Unit");
-		// The int overload of Random.Range excludes the max, so the last ship in the array is
-		// never sampled; with one ship it always returns 0.
-		var UR = UnityEngine.Random.Range(0,ships.Length-1);
+		// The int overload of Random.Range excludes the max, so any ship in the array can be
+		// sampled.
+		var UR = UnityEngine.Random.Range(0,ships.Length);
         if (ships[UR] != transform)
         {
 			var other = ships[UR].GetComponent(typeof(Unit)) as Unit;

@@ -4,7 +4,7 @@ using UnityEngine;
 
 
 /// <summary>
-/// Turret that aims at and fires on the nearest-found enemy unit within a fixed 30-unit range.
+/// Turret that aims at and fires on the nearest enemy unit within a fixed 30-unit range.
 /// </summary>
 [Serializable]
 public class BaseTurret : MonoBehaviour
@@ -91,8 +91,7 @@ public class BaseTurret : MonoBehaviour
 	{
 		GameObject[] ships = null;
 		ships = GameObject.FindGameObjectsWithTag("Unit");
-        // Loops over every ship and overwrites target on each match, so the last qualifying unit
-        // in array order wins, not the closest.
+        // Loops over every ship and keeps the nearest qualifying unit.
         for (int i = 0; i < ships.Length; i++) 
 		{
             if (ships[i] != transform)
@@ -102,7 +101,7 @@ public class BaseTurret : MonoBehaviour
                 {
                     if (Vector2.Distance((Vector2) ships[i].transform.position, (Vector2) transform.position) < 30f)
                     {
-                        if (other.health > 0)
+                        if (other.health > 0 && (!target || Vector2.Distance((Vector2) ships[i].transform.position, (Vector2) transform.position) < Vector2.Distance((Vector2) target.position, (Vector2) transform.position)))
                         {
 							target = ships[i].transform;
                         }

@@ -46,9 +46,8 @@ public class NewsLine : MonoBehaviour
 		nl_Text.pixelOffset = offset;
 		if(nl_Text.pixelOffset.x < -768)
 		{
-			// 1/2 is integer division and equals 0, so this is Range(1, 3), which picks index 1 or
-			// 2.
-			nl_Text.text  =  RandNews[Random.Range(1, 3-1/2)];
+			// Any message but the opening one.
+			nl_Text.text  =  RandNews[Random.Range(1, RandNews.Length)];
 			offset = nl_Text.pixelOffset;
 			offset.x = Screen.width + 5;
 			nl_Text.pixelOffset = offset;

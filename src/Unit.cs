@@ -86,7 +86,7 @@ public class Unit : MonoBehaviour
 					break;
 			}
 		}
-		else spr.sprite = ShipType[UnityEngine.Random.Range(0, ShipType.Length)];
+		else if(Bot) spr.sprite = ShipType[UnityEngine.Random.Range(0, ShipType.Length)];
 	}
 	
 	/// <summary>
