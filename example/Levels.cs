@@ -85,7 +85,7 @@ public static class Levels
 		ship.transform.rotation = Quaternion.Euler(new Vector3(0, 0, team == 1 ? 180 : 0));
 		ship.AddComponent<SpriteRenderer>().color = team == 1 ? Color.red : Color.green;
 		ship.AddComponent<BoxCollider2D>();
-		ship.AddComponent<Rigidbody2D>().drag = 5;
+		ship.AddComponent<Rigidbody2D>().drag = 10;
 		var unit = ship.AddComponent<Unit>();
 		unit.Team = team;
 		unit.armour = 100;
