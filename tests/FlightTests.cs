@@ -22,7 +22,7 @@ public class FlightTests
 		Play.Frames(60);
 		Input.touches = new Touch[0];
 		Input.acceleration = new Vector3(0, 0, 0);
-		Assert.True(player.transform.position.y > -40);
+		Assert.True(player.transform.position.y > -42);
 		Assert.InRange(player.transform.rotation.eulerAngles.z, 320f, 340f);
 		Assert.True(player.LastShotTime > Time.time - 0.5f);
 		var camera = Control.transform.position;

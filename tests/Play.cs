@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -19,6 +20,14 @@ static class Play
 	{
 		for (int i = 0; i < count; i++)
 			Engine.Frame();
+	}
+
+	// Clicks the middle of the control drawn with this text, or at a share of its width.
+	public static void Click(string text, float x = 0.5f)
+	{
+		var rect = GUI.drawn.First(d => d.text == text || d.kind == text).rect;
+		GUI.Click(rect.x + rect.width * x, rect.y + rect.height / 2);
+		Engine.Frame();
 	}
 
 	public static T Get<T>(string name) where T : Component => GameObject.Find(name).GetComponent(typeof(T)) as T;
