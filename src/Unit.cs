@@ -177,7 +177,8 @@ public class Unit : MonoBehaviour
 
 			// The shot adds the shooter's current velocity to a forward impulse of 30, so the shot
 			// keeps the ship's speed.
-			_newBullet.rigidbody2D.AddRelativeForce((Vector2.up * 30) + rigidbody2D.velocity, ForceMode2D.Impulse);
+			_newBullet.rigidbody2D.AddRelativeForce(Vector2.up * 30, ForceMode2D.Impulse);
+			_newBullet.rigidbody2D.velocity += rigidbody2D.velocity;
 			LastShotTime = Time.time;
 			WeapSFX.PlayOneShot(SFX[0], 1.0f);
 			WeapSFX.pitch = UnityEngine.Random.Range(0.8f, 1.2f);

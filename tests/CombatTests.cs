@@ -35,6 +35,18 @@ public class CombatTests
 	}
 
 	[Fact]
+	public void ShotKeepsTheShootersVelocity()
+	{
+		Play.Load(1);
+		var bot = Play.Get<Unit>("Red bot");
+		bot.rigidbody2D.velocity = new Vector2(-6, 0);
+		bot.LastShotTime = -1;
+		bot.Fire();
+		var shot = GameObject.FindGameObjectsWithTag("Bullet").Last();
+		Assert.Equal("(-6.0, -30.0)", shot.rigidbody2D.velocity.ToString());
+	}
+
+	[Fact]
 	public void KillHidesTheShipFeedsAndCounts()
 	{
 		Duel(0, 5);
