@@ -35,7 +35,7 @@ static class Program
 		var title = GameObject.Find("Title").transform;
 		var plank = GameObject.Find("Plank0").transform;
 		var news = GameObject.Find("NewsLine").GetComponent(typeof(GUIText)) as GUIText;
-		string shown = null;
+		string shown = "";
 		for (int frame = 0; frame <= 2500; frame++)
 		{
 			if (frame % 40 == 0 && frame <= 80)
@@ -46,11 +46,12 @@ static class Program
 		}
 
 		Click(Find("ОПЦИИ"));
-		Console.WriteLine("options: " + string.Join(", ", GUI.drawn.Select(d => d.kind + " " + (d.text ?? d.texture.name))));
 		Click(GUI.drawn.First(d => d.kind == "TextField"));
+		Console.WriteLine("options: " + string.Join(", ", GUI.drawn.Select(d => d.kind + " " + (d.text ?? d.texture.name))));
 		GUI.Type(new string('\b', 20) + name);
 		Engine.Frame();
 		Click(GUI.drawn.First(d => d.kind == "Slider"), ship / (float)(Levels.ShipCount - 1));
+		Engine.Frame();
 		Console.WriteLine($"name field: {GUI.drawn.First(d => d.kind == "TextField").text}; preview: {GUI.drawn.First(d => d.kind == "Texture").texture}");
 		Click(Find("НАЗАД"));
 		Console.WriteLine($"PlayerPrefs: PlayerName = {PlayerPrefs.GetString("PlayerName", "")}, PlayerShip = {PlayerPrefs.GetInt("PlayerShip", -1)}");
