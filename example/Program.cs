@@ -5,15 +5,6 @@ using UnityEngine;
 
 static class Program
 {
-	static float W => Screen.width;
-	static float H => Screen.height;
-
-	static void Frames(int count)
-	{
-		for (int i = 0; i < count; i++)
-			Engine.Frame();
-	}
-
 	static GUI.Drawn Find(string text) => GUI.drawn.First(d => d.text == text);
 
 	static void Click(GUI.Drawn control, float x = 0.5f)
@@ -62,7 +53,7 @@ static class Program
 		var loader = GameObject.Find("loader").GetComponent(typeof(GUITexture)) as GUITexture;
 		while (Application.loadedLevel == 0)
 		{
-			Console.WriteLine($"loading bar: {loader.pixelInset.width} of {W} px");
+			Console.WriteLine($"loading bar: {loader.pixelInset.width} of {Screen.width} px");
 			Engine.Frame();
 		}
 		Battle();
