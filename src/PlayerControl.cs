@@ -166,6 +166,11 @@ public class PlayerControl : MonoBehaviour
 				radar.Icon[i].type = 1;
             }
         }
+		// Slots left by units that are gone no longer mark anything.
+		for (int i = ships.Length; i < radar.Icon.Length; i++)
+		{
+			radar.Icon[i].active = false;
+		}
 	}
 
 	public virtual void OnGUI()

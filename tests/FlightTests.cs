@@ -107,5 +107,8 @@ public class FlightTests
 		var marker = Assert.Single(bases);
 		Assert.Equal(Color.red, marker.color);
 		Assert.InRange(marker.rotation, -1f, 1f);
+		Object.Destroy(units.Last());
+		Play.Frames(2);
+		Assert.False(Control.radar.Icon[units.Length - 1].active);
 	}
 }
