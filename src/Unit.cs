@@ -227,8 +227,8 @@ public class Unit : MonoBehaviour
 			AISCR.enabled = true;
 			spr.sprite = ShipType[UnityEngine.Random.Range(0, ShipType.Length)];
 		}
-		// Both stats are reset to a flat 100.
-		health = 100;
+		// Health is reset to MaxHealth and armour to a flat 100.
+		health = MaxHealth;
 		armour = 100;
 	}
 

@@ -63,12 +63,14 @@ public class CombatTests
 		Play.Load(1);
 		var red = Play.Get<Unit>("Red bot");
 		var green = Play.Get<Unit>("Player");
+		red.MaxHealth = 50;
 		red.Kill(false, null);
 		green.Kill(false, null);
 		Play.Frames(599);
 		Assert.Equal(0, red.health);
 		Play.Frames(2);
-		Assert.Equal((100f, 100f, "(0.0, 45.0, 0.0)", 180f), (red.health, red.armour, red.transform.position.ToString(), red.transform.rotation.eulerAngles.z));
+		Assert.Equal("HP100", red.HealthBAR.sprite.name);
+		Assert.Equal((50f, 100f, "(0.0, 45.0, 0.0)", 180f), (red.health, red.armour, red.transform.position.ToString(), red.transform.rotation.eulerAngles.z));
 		Assert.Equal(("(0.0, -45.0, 0.0)", 0f), (green.transform.position.ToString(), green.transform.rotation.eulerAngles.z));
 		Assert.True(red.AISCR.enabled && red.SR.enabled && red.BC2D.enabled);
 	}
