@@ -116,16 +116,15 @@ public class Unit : MonoBehaviour
 			HealthBAR.color = new Color(HealthBAR.color.r, HealthBAR.color.g, HealthBAR.color.b, 0);
 			ArmourBAR.color = new Color(ArmourBAR.color.r, ArmourBAR.color.g, ArmourBAR.color.b, 0);
 		}
-		// Only the raw z component of the camera's quaternion is copied into each bar; the other
-		// components of the bar's rotation are kept.
-		var hpcamrot  = Camera.main.transform.rotation.z;
-		var hpquat = HealthBAR.transform.rotation;
+		// Only the camera's z angle is copied into each bar; the bar's other angles are kept.
+		var hpcamrot  = Camera.main.transform.eulerAngles.z;
+		var hpquat = HealthBAR.transform.eulerAngles;
 		hpquat.z = hpcamrot;
-		HealthBAR.transform.rotation = hpquat;
-		var acamrot  = Camera.main.transform.rotation.z;
-		var aquat = ArmourBAR.transform.rotation;
+		HealthBAR.transform.eulerAngles = hpquat;
+		var acamrot  = Camera.main.transform.eulerAngles.z;
+		var aquat = ArmourBAR.transform.eulerAngles;
 		aquat.z = acamrot;
-		ArmourBAR.transform.rotation = aquat;
+		ArmourBAR.transform.eulerAngles = aquat;
 	}
 	
 	/// <summary>

@@ -119,6 +119,12 @@ namespace UnityEngine
 			set { orientation = Quaternion.From(System.Numerics.Quaternion.Normalize(value.n)); }
 		}
 
+		public Vector3 eulerAngles
+		{
+			get { return rotation.eulerAngles; }
+			set { rotation = Quaternion.Euler(value); }
+		}
+
 		public Vector3 forward
 		{
 			get { return rotation * new Vector3(0, 0, 1); }
