@@ -103,11 +103,11 @@ public class AI_Controller : MonoBehaviour
 		{
 			// With no target, LastSearchRange is the radius, and it grows by 5 after each failed
 			// frame.
-			FineNewEnemy(LastSearchRange);
+			FindNewEnemy(LastSearchRange);
 		}
 	}
 
-	public virtual void FineNewEnemy(float radius)
+	public virtual void FindNewEnemy(float radius)
 	{
         GameObject[] ships = null;
         ships = GameObject.FindGameObjectsWithTag("Unit");

@@ -75,7 +75,7 @@ public class BaseTurret : MonoBehaviour
 		}
 		else
 		{
-			FineNewEnemy(30f);
+			FindNewEnemy(30f);
 		}
 	}
 
@@ -87,7 +87,7 @@ public class BaseTurret : MonoBehaviour
 		rigidbody2D.angularVelocity = amount*60;
 	}
 
-	public virtual void FineNewEnemy(float radius)
+	public virtual void FindNewEnemy(float radius)
 	{
 		GameObject[] ships = null;
 		ships = GameObject.FindGameObjectsWithTag("Unit");

@@ -13,7 +13,7 @@ public class SlipTests
 		foreach (var ship in ships.Take(ships.Length - 1))
 			(ship.GetComponent(typeof(Unit)) as Unit).health = 0;
 		for (int i = 0; i < 100 && !bot.target; i++)
-			bot.FineNewEnemy(1000);
+			bot.FindNewEnemy(1000);
 		Assert.True(bot.target == ships.Last().transform);
 	}
 
@@ -41,7 +41,7 @@ public class SlipTests
 		near.transform.position = turret.transform.position + new Vector3(0, -10, 0);
 		far.transform.position = turret.transform.position + new Vector3(0, -20, 0);
 		turret.target = null;
-		turret.FineNewEnemy(30);
+		turret.FindNewEnemy(30);
 		Assert.True(turret.target == near.transform);
 	}
 }
