@@ -47,18 +47,18 @@ public class AI_Controller : MonoBehaviour
 			if (!IsBASE)
 			{
 				var vector = transform.InverseTransformPoint(target.position);
-				float util;
+				float angle;
 				// Signs the angle so negative means the target is on the left in local space;
 				// Vector2.Angle alone is always 0..180.
 				if (Vector3.up.x > vector.x)
 				{
-					util = -Vector2.Angle((Vector2)Vector3.up, (Vector2)vector);
+					angle = -Vector2.Angle((Vector2)Vector3.up, (Vector2)vector);
 				}
 				else
 				{
-					util = Vector2.Angle((Vector2)Vector3.up, (Vector2)vector);
+					angle = Vector2.Angle((Vector2)Vector3.up, (Vector2)vector);
 				}
-				if (util < 0)
+				if (angle < 0)
 				{
 					MyUnit.Rotate(1f);
 				}                
@@ -68,7 +68,7 @@ public class AI_Controller : MonoBehaviour
 				}
 				// Fires only within 5 degrees of facing the target, when Shooting is set and the
 				// target is closer than 40 units.
-				if (Mathf.Abs(util) < 5f && Shooting && !(Vector2.Distance((Vector2)target.transform.position, (Vector2)transform.position) >= 40f))
+				if (Mathf.Abs(angle) < 5f && Shooting && !(Vector2.Distance((Vector2)target.transform.position, (Vector2)transform.position) >= 40f))
 				{
 					MyUnit.Fire();
 				}

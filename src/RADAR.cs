@@ -76,22 +76,22 @@ public class RADAR : MonoBehaviour
 	public virtual void UpdateMarker(int mark)
 	{
 		Vector3 vector = transform.InverseTransformPoint(this.Icon[mark].target.position);
-		float util;
+		float angle;
         if (Vector3.up.x > vector.x)
         {
-            util = -Vector2.Angle((Vector2)Vector3.up, (Vector2)vector);
+            angle = -Vector2.Angle((Vector2)Vector3.up, (Vector2)vector);
         }
 	    else
 	    {
-	        util = Vector2.Angle((Vector2)Vector3.up, (Vector2)vector);
+	        angle = Vector2.Angle((Vector2)Vector3.up, (Vector2)vector);
 	    }
         // Rotates the GUI around screen center so the marker drawn at the top points toward the
         // unit, then undoes it.
-        GUIUtility.RotateAroundPivot(util, new Vector2(this.SCR.x/2, this.SCR.y/2));
+        GUIUtility.RotateAroundPivot(angle, new Vector2(this.SCR.x/2, this.SCR.y/2));
 		GUI.color = this.Icon[mark].color;
 		// Marker is 1/64 of screen height square, centered horizontally at 1/8 height from the
 		// top.
 		GUI.DrawTexture(new Rect(this.SCR.x/2 - this.SCR.y/64/2, this.SCR.y/8 - this.SCR.y/64/2, this.SCR.y/64, this.SCR.y/64), this.icons[this.Icon[mark].type], ScaleMode.ScaleToFit, true);
-		GUIUtility.RotateAroundPivot(-util, new Vector2(this.SCR.x/2, this.SCR.y/2));
+		GUIUtility.RotateAroundPivot(-angle, new Vector2(this.SCR.x/2, this.SCR.y/2));
 	}
 }

@@ -118,13 +118,13 @@ public class Unit : MonoBehaviour
 		}
 		// Only the camera's z angle is copied into each bar; the bar's other angles are kept.
 		var hpcamrot  = Camera.main.transform.eulerAngles.z;
-		var hpquat = HealthBAR.transform.eulerAngles;
-		hpquat.z = hpcamrot;
-		HealthBAR.transform.eulerAngles = hpquat;
+		var hpangles = HealthBAR.transform.eulerAngles;
+		hpangles.z = hpcamrot;
+		HealthBAR.transform.eulerAngles = hpangles;
 		var acamrot  = Camera.main.transform.eulerAngles.z;
-		var aquat = ArmourBAR.transform.eulerAngles;
-		aquat.z = acamrot;
-		ArmourBAR.transform.eulerAngles = aquat;
+		var aangles = ArmourBAR.transform.eulerAngles;
+		aangles.z = acamrot;
+		ArmourBAR.transform.eulerAngles = aangles;
 	}
 	
 	/// <summary>
