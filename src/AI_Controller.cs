@@ -52,11 +52,11 @@ public class AI_Controller : MonoBehaviour
 				// Vector2.Angle alone is always 0..180.
 				if (Vector3.up.x > vector.x)
 				{
-					angle = -Vector2.Angle((Vector2)Vector3.up, (Vector2)vector);
+					angle = -Vector2.Angle(Vector3.up, vector);
 				}
 				else
 				{
-					angle = Vector2.Angle((Vector2)Vector3.up, (Vector2)vector);
+					angle = Vector2.Angle(Vector3.up, vector);
 				}
 				if (angle < 0)
 				{
@@ -68,19 +68,19 @@ public class AI_Controller : MonoBehaviour
 				}
 				// Fires only within 5 degrees of facing the target, when Shooting is set and the
 				// target is closer than 40 units.
-				if (Mathf.Abs(angle) < 5f && Shooting && !(Vector2.Distance((Vector2)target.transform.position, (Vector2)transform.position) >= 40f))
+				if (Mathf.Abs(angle) < 5f && Shooting && !(Vector2.Distance(target.transform.position, transform.position) >= 40f))
 				{
 					MyUnit.Fire();
 				}
 				// Beyond 7 units it closes in, under 5 it backs off, and in between it strafes
 				// sideways.
-				if ( Vector2.Distance((Vector2)target.position, (Vector2)transform.position) > 7f)
+				if ( Vector2.Distance(target.position, transform.position) > 7f)
 				{
 					MyUnit.Move(new Vector2(0, 1));
 				}
 				else
 				{
-					if (Vector2.Distance((Vector2)target.position, (Vector2)transform.position) < 5f)
+					if (Vector2.Distance(target.position, transform.position) < 5f)
 					{
 						MyUnit.Move(new Vector2(0, -1));
 					}
@@ -93,7 +93,7 @@ public class AI_Controller : MonoBehaviour
 			// Bases skip steering but still run this check, so a dead or out-of-range target is
 			// dropped and the search range resets to 40.
 			var targetU = target.gameObject.GetComponent(typeof(Unit)) as Unit;
-			if (targetU.health <= 0 || Vector2.Distance((Vector2) target.transform.position, (Vector2) transform.position) > LastSearchRange)
+			if (targetU.health <= 0 || Vector2.Distance(target.transform.position, transform.position) > LastSearchRange)
 			{
 				target = null;
 				LastSearchRange = 40f;
@@ -119,7 +119,7 @@ public class AI_Controller : MonoBehaviour
 			var other = ships[UR].GetComponent(typeof(Unit)) as Unit;
             if (other.Team != MyUnit.Team)
             {
-                if (Vector2.Distance((Vector2) ships[UR].transform.position, (Vector2) transform.position) < radius)
+                if (Vector2.Distance(ships[UR].transform.position, transform.position) < radius)
                 {
                    if (other.health > 0)
                    {

@@ -46,11 +46,11 @@ public class BaseTurret : MonoBehaviour
 			// local left.
 			if (Vector3.up.x > vector.x)
 			{
-				angle = -Vector2.Angle((Vector2)Vector3.up, (Vector2)vector);
+				angle = -Vector2.Angle(Vector3.up, vector);
 			}
 			else
 			{
-				angle = Vector2.Angle((Vector2)Vector3.up, (Vector2)vector);
+				angle = Vector2.Angle(Vector3.up, vector);
 			}
 			if (angle < 0)
 			{
@@ -62,13 +62,13 @@ public class BaseTurret : MonoBehaviour
 			}
 			// Looser 10-degree cone than ships use, and the same 30-unit limit as the search, so
 			// any kept target is in firing range.
-			if (Mathf.Abs(angle) < 10f && !(Vector2.Distance((Vector2)target.transform.position, (Vector2)transform.position) >= 30f))
+			if (Mathf.Abs(angle) < 10f && !(Vector2.Distance(target.transform.position, transform.position) >= 30f))
 			{
 				Fire();
 			}
 
 			var targetU = target.gameObject.GetComponent(typeof(Unit)) as Unit;
-			if (targetU.health <= 0 || Vector2.Distance((Vector2) target.transform.position, (Vector2) transform.position) > 30f)
+			if (targetU.health <= 0 || Vector2.Distance(target.transform.position, transform.position) > 30f)
 			{
 				target = null;
 			}
@@ -99,9 +99,9 @@ public class BaseTurret : MonoBehaviour
 				var other = ships[i].GetComponent(typeof(Unit)) as Unit;
                 if (other.Team != Team)
                 {
-                    if (Vector2.Distance((Vector2) ships[i].transform.position, (Vector2) transform.position) < 30f)
+                    if (Vector2.Distance(ships[i].transform.position, transform.position) < 30f)
                     {
-                        if (other.health > 0 && (!target || Vector2.Distance((Vector2) ships[i].transform.position, (Vector2) transform.position) < Vector2.Distance((Vector2) target.position, (Vector2) transform.position)))
+                        if (other.health > 0 && (!target || Vector2.Distance(ships[i].transform.position, transform.position) < Vector2.Distance(target.position, transform.position)))
                         {
 							target = ships[i].transform;
                         }

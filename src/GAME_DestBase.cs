@@ -103,7 +103,7 @@ public class GAME_DestBase : MonoBehaviour
 
     public virtual void OnGUI()
     {
-        var SCR = new Vector2((float) Screen.width, (float) Screen.height);
+        var SCR = new Vector2(Screen.width, Screen.height);
 
         if (GameOver)
         {

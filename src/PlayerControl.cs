@@ -175,7 +175,7 @@ public class PlayerControl : MonoBehaviour
 
 	public virtual void OnGUI()
 	{
-		var SCR = new Vector2((float) Screen.width, (float) Screen.height);
+		var SCR = new Vector2(Screen.width, Screen.height);
         
 		if (Player.health > 0)
         {

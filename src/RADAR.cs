@@ -38,7 +38,7 @@ public class RADAR : MonoBehaviour
 
 	public virtual void Start()
 	{
-		this.SCR = new Vector2((float) Screen.width, (float) Screen.height);
+		this.SCR = new Vector2(Screen.width, Screen.height);
 	}
 
 	public virtual void Update()
@@ -79,11 +79,11 @@ public class RADAR : MonoBehaviour
 		float angle;
         if (Vector3.up.x > vector.x)
         {
-            angle = -Vector2.Angle((Vector2)Vector3.up, (Vector2)vector);
+            angle = -Vector2.Angle(Vector3.up, vector);
         }
 	    else
 	    {
-	        angle = Vector2.Angle((Vector2)Vector3.up, (Vector2)vector);
+	        angle = Vector2.Angle(Vector3.up, vector);
 	    }
         // Rotates the GUI around screen center so the marker drawn at the top points toward the
         // unit, then undoes it.

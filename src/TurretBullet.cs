@@ -36,7 +36,7 @@ public class TurretBullet : MonoBehaviour
 
 	public virtual void OnCollisionEnter2D(Collision2D coll)
 	{
-		if ((coll.collider).CompareTag("Unit"))
+		if (coll.collider.CompareTag("Unit"))
 		{
 			Unit u2 = coll.gameObject.GetComponent(typeof(Unit)) as Unit;
 			if (Parent.Team != u2.Team)
@@ -48,7 +48,7 @@ public class TurretBullet : MonoBehaviour
         // The impact effect and self-destruction happen on every collision, including friendly
         // hits.
         GameObject Eff_INS = Instantiate(Effect_REC, transform.position, Quaternion.identity) as GameObject;
-		Destroy(Eff_INS, (float)0.3);
+		Destroy(Eff_INS, 0.3f);
 		Destroy(gameObject);
 	}
 
@@ -74,7 +74,7 @@ public class TurretBullet : MonoBehaviour
 				 victim.Kill(true, null);
 				
 				GameObject CL_INC = Instantiate(Effect_BLOW, transform.position, Quaternion.identity) as GameObject;
-				Destroy(CL_INC, (float)1f);
+				Destroy(CL_INC, 1f);
 
 				if (victim.Team == 0)
 				{
