@@ -109,8 +109,7 @@ public class AI_Controller : MonoBehaviour
 
 	public virtual void FindNewEnemy(float radius)
 	{
-        GameObject[] ships = null;
-        ships = GameObject.FindGameObjectsWithTag("Unit");
+        GameObject[] ships = GameObject.FindGameObjectsWithTag("Unit");
 		// The int overload of Random.Range excludes the max, so any ship in the array can be
 		// sampled.
 		var UR = UnityEngine.Random.Range(0,ships.Length);

@@ -89,8 +89,7 @@ public class BaseTurret : MonoBehaviour
 
 	public virtual void FindNewEnemy(float radius)
 	{
-		GameObject[] ships = null;
-		ships = GameObject.FindGameObjectsWithTag("Unit");
+		GameObject[] ships = GameObject.FindGameObjectsWithTag("Unit");
         // Loops over every ship and keeps the nearest qualifying unit.
         for (int i = 0; i < ships.Length; i++) 
 		{

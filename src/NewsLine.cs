@@ -34,9 +34,8 @@ public class NewsLine : MonoBehaviour
 	/// </summary>
 	public void Update()
 	{
-		var sW = Screen.width;
 		Rect bgInset = nl_bg.pixelInset;
-		bgInset.width = sW;
+		bgInset.width = Screen.width;
 		// The background width follows the screen width every frame, so it keeps up with
 		// resolution changes.
 		nl_bg.pixelInset = bgInset;

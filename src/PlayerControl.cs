@@ -105,9 +105,8 @@ public class PlayerControl : MonoBehaviour
 			// Frame-rate scaled lerp eases the camera toward the ship; z is forced to -10 to stay
 			// in front of the 2D scene.
 			transform.position = Vector2.Lerp(transform.position, plTrans.position, Time.deltaTime*10);
-			int zpos = -10;
 			var cTr = transform.position;
-			cTr.z = zpos;
+			cTr.z = -10;
 			this.transform.position = cTr;
 			transform.rotation = Quaternion.Lerp(transform.rotation, plTrans.rotation, Time.deltaTime*5);
 
@@ -146,8 +145,7 @@ public class PlayerControl : MonoBehaviour
 		// Physics steps scale with timeScale, so a pause (0) also freezes the fixed timestep.
 		Time.fixedDeltaTime = 0.02f * Time.timeScale;
 
-        GameObject[] ships = null;
-        ships = GameObject.FindGameObjectsWithTag("Unit");
+        GameObject[] ships = GameObject.FindGameObjectsWithTag("Unit");
         for (int i = 0; i < ships.Length; i++) 
         {
 			var Us = ships[i].GetComponent(typeof(Unit)) as Unit;

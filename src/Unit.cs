@@ -76,8 +76,7 @@ public class Unit : MonoBehaviour
 		// is set. If none has it, the last object's arrays are kept.
 		if(IsBASE)
 		{
-			GameObject[] UnitArray = null;
-			UnitArray = GameObject.FindGameObjectsWithTag("Unit");
+			GameObject[] UnitArray = GameObject.FindGameObjectsWithTag("Unit");
 			for(int i = 0; i < UnitArray.Length; i++)
 		{
 				HP_sprite = (UnitArray[i].GetComponent(typeof(Unit)) as Unit).HP_sprite;
@@ -117,13 +116,11 @@ public class Unit : MonoBehaviour
 			ArmourBAR.color = new Color(ArmourBAR.color.r, ArmourBAR.color.g, ArmourBAR.color.b, 0);
 		}
 		// Only the camera's z angle is copied into each bar; the bar's other angles are kept.
-		var hpcamrot  = Camera.main.transform.eulerAngles.z;
 		var hpangles = HealthBAR.transform.eulerAngles;
-		hpangles.z = hpcamrot;
+		hpangles.z = Camera.main.transform.eulerAngles.z;
 		HealthBAR.transform.eulerAngles = hpangles;
-		var acamrot  = Camera.main.transform.eulerAngles.z;
 		var aangles = ArmourBAR.transform.eulerAngles;
-		aangles.z = acamrot;
+		aangles.z = Camera.main.transform.eulerAngles.z;
 		ArmourBAR.transform.eulerAngles = aangles;
 	}
 	
