@@ -98,7 +98,7 @@ public class BaseTurret : MonoBehaviour
 				var other = ships[i].GetComponent(typeof(Unit)) as Unit;
                 if (other.Team != Team)
                 {
-                    if (Vector2.Distance(ships[i].transform.position, transform.position) < 30f)
+                    if (Vector2.Distance(ships[i].transform.position, transform.position) < radius)
                     {
                         if (other.health > 0 && (!target || Vector2.Distance(ships[i].transform.position, transform.position) < Vector2.Distance(target.position, transform.position)))
                         {

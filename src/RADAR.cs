@@ -47,7 +47,7 @@ public class RADAR : MonoBehaviour
 
 	public virtual void OnGUI()
 	{
-		for (int i = 0; i < 50; i++)
+		for (int i = 0; i < this.Icon.Length; i++)
 		{
 			if (this.Icon[i].active)
 			{
