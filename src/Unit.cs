@@ -116,11 +116,12 @@ public class Unit : MonoBehaviour
 			ArmourBAR.color = new Color(ArmourBAR.color.r, ArmourBAR.color.g, ArmourBAR.color.b, 0);
 		}
 		// Only the camera's z angle is copied into each bar; the bar's other angles are kept.
+		var camrot = Camera.main.transform.eulerAngles.z;
 		var hpangles = HealthBAR.transform.eulerAngles;
-		hpangles.z = Camera.main.transform.eulerAngles.z;
+		hpangles.z = camrot;
 		HealthBAR.transform.eulerAngles = hpangles;
 		var aangles = ArmourBAR.transform.eulerAngles;
-		aangles.z = Camera.main.transform.eulerAngles.z;
+		aangles.z = camrot;
 		ArmourBAR.transform.eulerAngles = aangles;
 	}
 	
